@@ -6,12 +6,13 @@ using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using static spoonPractice.BlueToothDataModel;
 
 namespace spoonPractice
 {
     public partial class SceneGame : Form
     {
-        private void SceneGame_Load(object sender, EventArgs e)
+        private void OnInitial(object sender, EventArgs e)
         {
             this.Text = Common.programNameVersion;
             // Centers the panel in the client area. With no anchors, it keeps its relative

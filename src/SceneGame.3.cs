@@ -5,8 +5,6 @@ using System.Net.Sockets;
 namespace spoonPractice;
 public partial class SceneGame : Form
 {
-    private dynamic question;
-    
     private void reloadQuestion1Part()
     {
         question.way = "正面方法";

@@ -72,6 +72,38 @@ namespace spoonPractice
             moveImage(picMovie, overNum, imgPlat, xPlat, yPlat, xPlatTemp, yPlatTemp, RPlat, RPlat, speedPlat, false);
         }
 
+        /// <summary>
+        /// 播放动画：每張圖由 (x, y, r) 分 speed 格移到 (nextX, nextY, nextR)，畫在 pic 的背景圖之上，移完才返回。
+        /// x、y 是 pic 寬高的比例（圖的左上角），r 是大小比例，scale 按 index 給出每張圖的寬高係數。
+        /// keepAnswer 為真時同一步要再答，圖片移完後回到起點。
+        /// </summary>
+        void moveImage(PictureBox pic, int[] index, Bitmap[] imgs, double[] x, double[] y, double[] nextX, double[] nextY, double[] r, double[] nextR, double[] speed, bool keepAnswer)
+        {
+            int frames = (int)speed.Max();
+            for (int f = 1; f <= frames; f++)
+            {
+                Bitmap frame = new Bitmap(pic.Width, pic.Height);
+                using (Graphics g = Graphics.FromImage(frame))
+                {
+                    for (int i = 0; i < imgs.Length; i++)
+                    {
+                        double t = keepAnswer && f == frames ? 0 : Math.Min(1, f / speed[i]);
+                        double size = r[i] + (nextR[i] - r[i]) * t;
+                        g.DrawImage(imgs[i], (int)(pic.Width * (x[i] + (nextX[i] - x[i]) * t)), (int)(pic.Height * (y[i] + (nextY[i] - y[i]) * t)),
+                            (int)(imgs[i].Width * scale[index[i] + "_width"] * size), (int)(imgs[i].Height * scale[index[i] + "_height"] * size));
+                    }
+                }
+                pic.Invoke(new MethodInvoker(delegate ()
+                {
+                    Image old = pic.Image;
+                    pic.Image = frame;
+                    old?.Dispose();
+                }));
+                if (f < frames)
+                    System.Threading.Thread.Sleep(15);
+            }
+        }
+
         private System.Drawing.Bitmap SetAlpha(System.Drawing.Bitmap bmpIn, int alpha)
         {
             System.Drawing.Bitmap bmpOut = new Bitmap(bmpIn.Width, bmpIn.Height);
@@ -146,7 +178,7 @@ namespace spoonPractice
             picMovie.BackgroundImage = bg;
         }
 
-        private void SceneGame_FormClosing(object sender, FormClosingEventArgs e)
+        private void OnLeave(object sender, FormClosingEventArgs e)
         {
             bluetoothStop = true;
             timeStop = true;

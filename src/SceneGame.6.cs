@@ -81,18 +81,5 @@ namespace spoonPractice
                 MessageBox.Show("網絡存取資料發生錯誤，請稍後再試。 \n\n錯誤碼:PR410\n錯誤信息:" + ex.Message + "\n variable:responseStr:" + responseStr.ToString(), "發生錯誤", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
-
-        /// <summary>
-        /// 清除任何使用中的資源。
-        /// </summary>
-        /// <param name="disposing">如果應該處置 Managed 資源則為 true，否則為 false。</param>
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
     }
 }
