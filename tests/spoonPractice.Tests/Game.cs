@@ -1,0 +1,133 @@
+using System.Configuration;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using InTheHand.Net;
+using InTheHand.Net.Bluetooth;
+using InTheHand.Net.Sockets;
+using spoonPractice;
+using static spoonPractice.BlueToothDataModel;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace spoonPractice.Tests;
+
+/// <summary>
+/// 一局遊戲：匙羹由本機 TCP 扮演，視窗在共用的介面線程上開啟，連接方式與 Program 相同。
+/// </summary>
+sealed class Game : IDisposable
+{
+    static readonly Control invoker = StartUi();
+
+    /// <summary>
+    /// 共用的介面線程（STA，有訊息迴圈）
+    /// </summary>
+    static Control StartUi()
+    {
+        Control control = null;
+        var ready = new ManualResetEvent(false);
+        var ui = new Thread(() =>
+        {
+            control = new Control();
+            _ = control.Handle;
+            ready.Set();
+            Application.Run();
+        }) { IsBackground = true };
+        ui.SetApartmentState(ApartmentState.STA);
+        ui.Start();
+        ready.WaitOne();
+        return control;
+    }
+
+    public readonly SceneGame Form;
+    readonly Socket spoon;
+
+    public Game(int limitTimes, int limitQueTime, int limitAllQueTime)
+    {
+        var listener = new TcpListener(IPAddress.Loopback, int.Parse(ConfigurationManager.AppSettings["spoonPort"]));
+        listener.Start();
+        Bluetooth.client = new BluetoothClient();
+        Bluetooth.client.Connect(BluetoothAddress.Parse("00:11:22:33:44:55"), BluetoothService.SerialPort);
+        spoon = listener.AcceptSocket();
+        listener.Stop();
+        Form = OnUi(() => new SceneGame(limitTimes, limitQueTime, limitAllQueTime, 0, "tok", "u1"));
+        OnUi(() => { Form.Show(); return 0; });
+    }
+
+    public static T OnUi<T>(Func<T> f) => (T)invoker.Invoke(f);
+
+    public string Text(string name) => OnUi(() => Form.Controls.Find(name, true)[0].Text);
+
+    public void Send(string code) => spoon.Send(Encoding.UTF8.GetBytes(code + "\r\n"));
+
+    public void Unplug() => spoon.Close();
+
+    /// <summary>
+    /// 匙羹是否畫在第 k 步的位置（picMovie 500x500，匙羹 66x165 左上角在 handX、handY）
+    /// </summary>
+    public bool SpoonAt(double x, double y) => OnUi(() =>
+    {
+        var img = (Bitmap)((PictureBox)Form.Controls.Find("picMovie", true)[0]).Image;
+        int left = (int)(500 * x), top = (int)(500 * y);
+        return img.GetPixel(left + 3, top + 3).A != 0 && img.GetPixel(left + 60, top + 128).A != 0;
+    });
+
+    public bool Visible => OnUi(() => Form.Visible);
+
+    public static void WaitUntil(Func<bool> done, int seconds = 15)
+    {
+        var end = DateTime.Now.AddSeconds(seconds);
+        while (!done())
+        {
+            Assert.True(DateTime.Now < end, "timed out");
+            Thread.Sleep(50);
+        }
+    }
+
+    /// <summary>
+    /// 等待標題為 caption 的訊息框，按下確定
+    /// </summary>
+    public static void AnswerBox(string caption)
+    {
+        Form box = null;
+        WaitUntil(() => (box = Application.OpenForms.Cast<Form>().ToArray().FirstOrDefault(f => f.Text == caption && f.Visible)) != null);
+        box.Invoke(new MethodInvoker(() => box.DialogResult = DialogResult.OK));
+    }
+
+    public void Dispose()
+    {
+        spoon.Close();
+        OnUi(() => { Form.Close(); return 0; });
+    }
+}
+
+/// <summary>
+/// 扮演運動伺服器：收下一次上傳，回答 status
+/// </summary>
+sealed class ExerciseServer : IDisposable
+{
+    readonly HttpListener http = new HttpListener();
+    public readonly Task<string> Body;
+
+    public ExerciseServer(bool status)
+    {
+        var port = new TcpListener(IPAddress.Loopback, 0);
+        port.Start();
+        string url = "http://127.0.0.1:" + ((IPEndPoint)port.LocalEndpoint).Port + "/";
+        port.Stop();
+        http.Prefixes.Add(url);
+        http.Start();
+        Common.apiUrl = url;
+        Body = Task.Run(() =>
+        {
+            var ctx = http.GetContext();
+            string body = new StreamReader(ctx.Request.InputStream).ReadToEnd() + " " + ctx.Request.Url.AbsolutePath;
+            byte[] reply = Encoding.UTF8.GetBytes(status ? "{\"status\": true}" : "{\"status\": false}");
+            ctx.Response.OutputStream.Write(reply, 0, reply.Length);
+            ctx.Response.Close();
+            return body;
+        });
+    }
+
+    public void Dispose() => http.Close();
+}
