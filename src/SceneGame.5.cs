@@ -15,6 +15,7 @@ namespace spoonPractice
         {
             if (question.answering == true) { }
             question.curQue = 0;
+            stepTimes = 0;
             question.answering = false;
             int v = 1;
             depthSameQuestion.Enqueue(v);
@@ -24,6 +25,7 @@ namespace spoonPractice
             {
                 labQueTLimit.Text = limitQueTime.ToString();
                 labQuestionName.Text = question.name;
+                labQuestionCommand.Text = question.command[0];
                 answerInput = "";
                 if (addScore)
                 {

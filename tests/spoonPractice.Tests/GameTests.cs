@@ -32,4 +32,53 @@ public class GameTests
         game.Send("Y");
         Game.WaitUntil(() => Debug().EndsWith(": XY"));
     }
+
+    [Fact]
+    public void StepCodeShowsNextCommandAndMovesSpoonButRejectedCodeDoesNot()
+    {
+        using var game = new Game(5, 30, 3);
+        game.Send("C");
+        Game.WaitUntil(() => game.Text("labQuestionCommand").StartsWith("2."));
+        Game.WaitUntil(() => game.SpoonAt(X1, Y1));
+        // 第 2 步要 B，但同時有 rejectAnswer 的 A
+        game.Send("A");
+        game.Send("B");
+        Thread.Sleep(1000);
+        Assert.StartsWith("2.", game.Text("labQuestionCommand"));
+    }
+
+    [Fact]
+    public void FourStepsMakeASpoonful()
+    {
+        using var game = new Game(5, 30, 3);
+        foreach (var (code, next) in new[] { ("C", "2."), ("B", "3."), ("C", "4."), ("A", "1.") })
+        {
+            game.Send(code);
+            Game.WaitUntil(() => game.Text("labQuestionCommand").StartsWith(next));
+        }
+        Game.WaitUntil(() => game.Text("labSuccessTimes") == "1");
+        Game.WaitUntil(() => game.SpoonAt(X0, Y0));
+        Assert.Equal("0", game.Text("labMissing"));
+    }
+
+    [Fact]
+    public void TimeoutCountsAMissAndAsksStepOneAgain()
+    {
+        using var game = new Game(5, 3, 3);
+        game.Send("C");
+        Game.WaitUntil(() => game.Text("labQuestionCommand").StartsWith("2."));
+        var seen = new HashSet<string>();
+        Game.WaitUntil(() =>
+        {
+            seen.Add(game.Text("labQueTLimit"));
+            return game.Text("labMissing") == "1";
+        });
+        Assert.Subset(new HashSet<string> { "3", "2", "1", "0" }, seen);
+        Assert.Contains("1", seen);
+        Assert.Matches("^02:5[0-9]$", game.Text("labAllTLimit"));
+        Game.WaitUntil(() => Game.OnUi(() => game.Form.Controls.Find("picMiss", true)[0].Visible));
+        Assert.StartsWith("1.", game.Text("labQuestionCommand"));
+        Assert.True(game.SpoonAt(X0, Y0));
+        Assert.Equal("0", game.Text("labSuccessTimes"));
+    }
 }
