@@ -96,8 +96,8 @@ sealed class Game : IDisposable
 
     public void Dispose()
     {
-        spoon.Close();
         OnUi(() => { Form.Close(); return 0; });
+        spoon.Close();
     }
 }
 

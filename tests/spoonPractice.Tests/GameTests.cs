@@ -81,4 +81,56 @@ public class GameTests
         Assert.True(game.SpoonAt(X0, Y0));
         Assert.Equal("0", game.Text("labSuccessTimes"));
     }
+
+    [Theory]
+    [InlineData(1, 1, 3, 1)] // 成功加失誤到達總次數
+    [InlineData(5, 30, 0, 0)] // 總時間到 0
+    public void EndOfTrainingUploadsResultAndHides(int limitTimes, int limitQueTime, int limitAllQueTime, int miss)
+    {
+        using var server = new ExerciseServer(true);
+        using var game = new Game(limitTimes, limitQueTime, limitAllQueTime);
+        Assert.True(server.Body.Wait(15000));
+        Assert.Matches($"^method=addExercise&userId=u1&totalQuestion={limitTimes}&totalSecond={limitAllQueTime * 60}&everySecond={limitQueTime}&finish=0&miss={miss}&duration=[0-9]+&token=tok /ews_spoon/application$", server.Body.Result);
+        Game.AnswerBox("結束");
+        Game.WaitUntil(() => !game.Visible);
+    }
+
+    [Fact]
+    public void RefusedUploadShowsErrorBoxAndTrainingStillEnds()
+    {
+        using var server = new ExerciseServer(false);
+        using var game = new Game(1, 1, 3);
+        Game.AnswerBox("發生錯誤");
+        Game.AnswerBox("結束");
+        Game.WaitUntil(() => !game.Visible);
+    }
+
+    [Fact]
+    public void LostSpoonShowsDisconnectAndCloses()
+    {
+        using var game = new Game(5, 30, 3);
+        game.Unplug();
+        Game.AnswerBox("提示");
+        Assert.True(game.Form.disconnect);
+        Game.WaitUntil(() => !game.Visible);
+    }
+
+    [Fact]
+    public void CloseHidesAndRestartResets()
+    {
+        using var game = new Game(5, 30, 3);
+        game.Send("C");
+        Game.WaitUntil(() => game.Text("labQuestionCommand").StartsWith("2."));
+        Game.OnUi(() => { game.Form.Close(); return 0; });
+        Assert.False(game.Visible);
+        Assert.False(game.Form.IsDisposed);
+        string shown = Game.OnUi(() =>
+        {
+            game.Form.restart(3, 20, 2, 0);
+            return string.Join(",", new[] { "labTotalTimes", "labQueTLimit", "labAllTLimit", "labSuccessTimes", "labMissing" }.Select(game.Text));
+        });
+        Assert.Equal("3,20,2:00,0,0", shown);
+        Assert.StartsWith("1.", game.Text("labQuestionCommand"));
+        Assert.True(game.SpoonAt(X0, Y0));
+    }
 }
