@@ -102,32 +102,36 @@ sealed class Game : IDisposable
 }
 
 /// <summary>
-/// 扮演運動伺服器：收下一次上傳，回答 status
+/// 扮演運動伺服器：在自己的線程上收下一次上傳，回答 status
 /// </summary>
 sealed class ExerciseServer : IDisposable
 {
-    readonly HttpListener http = new HttpListener();
-    public readonly Task<string> Body;
+    readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+    readonly TaskCompletionSource<string> body = new TaskCompletionSource<string>();
+    public Task<string> Body => body.Task;
 
     public ExerciseServer(bool status)
     {
-        var port = new TcpListener(IPAddress.Loopback, 0);
-        port.Start();
-        string url = "http://127.0.0.1:" + ((IPEndPoint)port.LocalEndpoint).Port + "/";
-        port.Stop();
-        http.Prefixes.Add(url);
-        http.Start();
-        Common.apiUrl = url;
-        Body = Task.Run(() =>
+        listener.Start();
+        Common.apiUrl = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/";
+        new Thread(() =>
         {
-            var ctx = http.GetContext();
-            string body = new StreamReader(ctx.Request.InputStream).ReadToEnd() + " " + ctx.Request.Url.AbsolutePath;
-            byte[] reply = Encoding.UTF8.GetBytes(status ? "{\"status\": true}" : "{\"status\": false}");
-            ctx.Response.OutputStream.Write(reply, 0, reply.Length);
-            ctx.Response.Close();
-            return body;
-        });
+            using var client = listener.AcceptTcpClient();
+            var stream = client.GetStream();
+            var reader = new StreamReader(stream, Encoding.UTF8);
+            string path = reader.ReadLine().Split(' ')[1];
+            int length = 0;
+            for (string line; (line = reader.ReadLine()) != "";)
+                if (line.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase))
+                    length = int.Parse(line.Substring(15).Trim());
+            var chars = new char[length];
+            for (int read = 0; read < length;)
+                read += reader.Read(chars, read, length - read);
+            byte[] reply = Encoding.UTF8.GetBytes("HTTP/1.1 200 OK\r\nContent-Type: application/json\r\nConnection: close\r\nContent-Length: " + (status ? 16 : 17) + "\r\n\r\n" + (status ? "{\"status\": true}" : "{\"status\": false}"));
+            stream.Write(reply, 0, reply.Length);
+            body.SetResult(new string(chars) + " " + path);
+        }) { IsBackground = true }.Start();
     }
 
-    public void Dispose() => http.Close();
+    public void Dispose() => listener.Stop();
 }

@@ -82,10 +82,13 @@ public class GameTests
         Assert.Equal("0", game.Text("labSuccessTimes"));
     }
 
-    [Theory]
-    [InlineData(1, 1, 3, 1)] // 成功加失誤到達總次數
-    [InlineData(5, 30, 0, 0)] // 總時間到 0
-    public void EndOfTrainingUploadsResultAndHides(int limitTimes, int limitQueTime, int limitAllQueTime, int miss)
+    [Fact]
+    public void CountReachedEndsTrainingUploadsResultAndHides() => EndsTrainingUploadsResultAndHides(1, 1, 3, 1);
+
+    [Fact]
+    public void TotalTimeOverEndsTrainingUploadsResultAndHides() => EndsTrainingUploadsResultAndHides(5, 30, 0, 0);
+
+    static void EndsTrainingUploadsResultAndHides(int limitTimes, int limitQueTime, int limitAllQueTime, int miss)
     {
         using var server = new ExerciseServer(true);
         using var game = new Game(limitTimes, limitQueTime, limitAllQueTime);
@@ -120,7 +123,7 @@ public class GameTests
     {
         using var game = new Game(5, 30, 3);
         game.Send("C");
-        Game.WaitUntil(() => game.Text("labQuestionCommand").StartsWith("2."));
+        Game.WaitUntil(() => game.SpoonAt(X1, Y1));
         Game.OnUi(() => { game.Form.Close(); return 0; });
         Assert.False(game.Visible);
         Assert.False(game.Form.IsDisposed);
