@@ -28,6 +28,7 @@ namespace spoonPractice
             question.curQue = 0;
             question.answering = true;
             question.curQue = 0;
+            stepTimes = 0;
             //更新关卡名
             labQuestionName.Text = question.name;
             //更新方向 等级

@@ -130,10 +130,15 @@ public class GameTests
         string shown = Game.OnUi(() =>
         {
             game.Form.restart(3, 20, 2, 0);
+            game.Form.Show();
             return string.Join(",", new[] { "labTotalTimes", "labQueTLimit", "labAllTLimit", "labSuccessTimes", "labMissing" }.Select(game.Text));
         });
         Assert.Equal("3,20,2:00,0,0", shown);
         Assert.StartsWith("1.", game.Text("labQuestionCommand"));
         Assert.True(game.SpoonAt(X0, Y0));
+        // 重新開始後，第 1 步的信息帶出第 2 步的指令
+        game.Send("C");
+        Game.WaitUntil(() => game.SpoonAt(X1, Y1));
+        Assert.StartsWith("2.", game.Text("labQuestionCommand"));
     }
 }
