@@ -51,7 +51,7 @@ namespace spoonPractice
             answerInput = "";
             bluetoothThread = Task.Run(() =>
             {
-                while (true)
+                while (!IsDisposed)
                 {
                     if (bluetoothStop)
                     {
@@ -137,7 +137,7 @@ namespace spoonPractice
             });
             timeThread = Task.Run(() =>
             {
-                while (true)
+                while (!IsDisposed)
                 {
                     if (timeStop)
                     {
@@ -191,7 +191,7 @@ namespace spoonPractice
             answerThread = Task.Run(() =>
             {
                 stepTimes = 0;
-                while (true)
+                while (!IsDisposed)
                 {
                     if (answerStop)
                     {
@@ -393,6 +393,10 @@ namespace spoonPractice
                         {
                             this.ControlBox = true;
                         });
+                        answerStop = false;
+                    }
+                    else
+                    {
                         answerStop = false;
                     }
                 }

@@ -1,3 +1,4 @@
+using System.Reflection;
 using System.Text.RegularExpressions;
 
 namespace spoonPractice.Tests;
@@ -130,15 +131,23 @@ public class GameTests
         string shown = Game.OnUi(() =>
         {
             game.Form.restart(3, 20, 2, 0);
-            game.Form.Show();
             return string.Join(",", new[] { "labTotalTimes", "labQueTLimit", "labAllTLimit", "labSuccessTimes", "labMissing" }.Select(game.Text));
         });
         Assert.Equal("3,20,2:00,0,0", shown);
+        // 重新開始後、顯示之前，答題線程在隱藏的視窗上空轉
+        Thread.Sleep(500);
+        Game.OnUi(() => { game.Form.Show(); return 0; });
         Assert.StartsWith("1.", game.Text("labQuestionCommand"));
         Assert.True(game.SpoonAt(X0, Y0));
         // 重新開始後，第 1 步的信息帶出第 2 步的指令
         game.Send("C");
         Game.WaitUntil(() => game.SpoonAt(X1, Y1));
         Assert.StartsWith("2.", game.Text("labQuestionCommand"));
+        // 視窗釋放後，三條工作線程都會結束
+        Thread.Sleep(500);
+        Game.OnUi(() => { game.Form.Close(); game.Form.Dispose(); return 0; });
+        game.Send("X");
+        var loops = new[] { "bluetoothThread", "timeThread", "answerThread" }.Select(name => (Task)typeof(SceneGame).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game.Form)).ToArray();
+        Game.WaitUntil(() => loops.All(loop => loop.IsCompleted));
     }
 }
