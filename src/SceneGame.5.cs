@@ -123,7 +123,7 @@ namespace spoonPractice
          new float[] {0, 0, 0, a, 0}, new float[] {0, 0, 0, 0, 1}
                                          });
 
-            System.Drawing.Imaging.ImageAttributes ia = new System.Drawing.Imaging.ImageAttributes();
+            using System.Drawing.Imaging.ImageAttributes ia = new System.Drawing.Imaging.ImageAttributes();
             ia.SetColorMatrix(cm, System.Drawing.Imaging.ColorMatrixFlag.Default, System.Drawing.Imaging.ColorAdjustType.Bitmap);
             using (Graphics g = Graphics.FromImage(bmpOut))
             {
@@ -137,10 +137,10 @@ namespace spoonPractice
         private void loadBackgroundImage(int noOfPlate)
         {
             Bitmap bg = new Bitmap(picMovie.Width, picMovie.Height);
-            Bitmap imgTable = new Bitmap(Properties.Resources.table);
-            Bitmap imgRice = new Bitmap(Properties.Resources.rice);
+            using Bitmap imgTable = new Bitmap(Properties.Resources.table);
+            using Bitmap imgRice = new Bitmap(Properties.Resources.rice);
 
-            Graphics g = Graphics.FromImage(bg);
+            using Graphics g = Graphics.FromImage(bg);
             g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.Low;
             // E.g. on a 500-pixel-high picture the table's top edge sits at 365.
             g.DrawImage(imgTable, (int)(bg.Width * 0.16),
@@ -177,7 +177,12 @@ namespace spoonPractice
                     double plateY = fy[i % 3];
                 }
             }
-            picMovie.BackgroundImage = bg;
+            picMovie.Invoke(new MethodInvoker(delegate ()
+            {
+                Image old = picMovie.BackgroundImage;
+                picMovie.BackgroundImage = bg;
+                old?.Dispose();
+            }));
         }
 
         private void OnLeave(object sender, FormClosingEventArgs e)
