@@ -25,17 +25,29 @@ sealed class Game : IDisposable
     static Control StartUi()
     {
         Control control = null;
+        Exception failed = null;
         var ready = new ManualResetEvent(false);
         var ui = new Thread(() =>
         {
-            control = new Control();
-            _ = control.Handle;
+            try
+            {
+                control = new Control();
+                _ = control.Handle;
+            }
+            catch (Exception e)
+            {
+                // 機器忙時 Mono 偶爾連不上 X 顯示（Could not open display）：測試即時失敗，由 tests/run 重跑
+                failed = e;
+            }
             ready.Set();
-            Application.Run();
+            if (failed == null)
+                Application.Run();
         }) { IsBackground = true };
         ui.SetApartmentState(ApartmentState.STA);
         ui.Start();
         ready.WaitOne();
+        if (failed != null)
+            throw new InvalidOperationException("介面線程未能啟動", failed);
         return control;
     }
 
