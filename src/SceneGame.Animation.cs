@@ -13,12 +13,10 @@ namespace spoonPractice
     {
         void nextQuestion(bool addScore)
         {
-            if (question.answering == true) { }
             question.curQue = 0;
             stepTimes = 0;
             question.answering = false;
-            int v = 1;
-            depthSameQuestion.Enqueue(v);
+            depthSameQuestion.Enqueue(1);
             depthSameQuestion.Dequeue();
             question.answering = true;
             this.Invoke(new MethodInvoker(delegate ()
@@ -63,15 +61,11 @@ namespace spoonPractice
                         picMiss.Visible = false;
                 }));
             });
-            if (question.answering == true) { }
             Bitmap[] imgPlat = [Properties.Resources.spoon01];
-            int[] overNum = [0];
-            // Array assignment copies the reference, so xPlatTemp and yPlatTemp are the same
-            // arrays as xPlat and yPlat.
+            int[] index = [0];
             double[] xPlat = [question.handX[0]], yPlat = [question.handY[0]],
-                RPlat = [question.handR[0]], speedPlat = [question.handRSpeed[0]],
-                xPlatTemp = xPlat, yPlatTemp = yPlat;
-            moveImage(picMovie, overNum, imgPlat, xPlat, yPlat, xPlatTemp, yPlatTemp, RPlat, RPlat, speedPlat, false);
+                RPlat = [question.handR[0]], speedPlat = [question.handRSpeed[0]];
+            moveImage(picMovie, index, imgPlat, xPlat, yPlat, xPlat, yPlat, RPlat, RPlat, speedPlat, false);
         }
 
         /// <summary>

@@ -68,7 +68,7 @@ namespace spoonPractice
                         // The 100-byte buffer starts zeroed and Read may fill only part of it, so
                         // NUL padding is stripped along with CR, LF and every "F" before the text
                         // is used.
-                        result = (System.Text.Encoding.UTF8.GetString(inStream)).ToString().Replace("\0", "").Replace("\r", "").Replace("\n", "").Replace("F", "");
+                        result = System.Text.Encoding.UTF8.GetString(inStream).Replace("\0", "").Replace("\r", "").Replace("\n", "").Replace("F", "");
 
                         // Only empty reads and exceptions count toward the limit, and any
                         // non-empty read resets it. Twenty in a row in a running game end it at

@@ -27,7 +27,6 @@ namespace spoonPractice
             //重置关卡属性
             question.curQue = 0;
             question.answering = true;
-            question.curQue = 0;
             stepTimes = 0;
             //更新关卡名
             labQuestionName.Text = question.name;
@@ -36,9 +35,6 @@ namespace spoonPractice
             //更新指令
             labQuestionCommand.Text = question.command[0];
             var imgs = new Bitmap[] { Resources.spoon01 };
-            Invoke(new MethodInvoker(() =>
-            {
-            }));
             //播放动画
             double[] x = new double[] { question.handX[question.curQue] };
             double[] y = new double[] { question.handY[question.curQue] };

@@ -34,7 +34,7 @@ namespace spoonPractice
                 TimeSpan finalTime = timeDue - timeUser;
 
                 //抓取url
-                var httpWebRequest = (HttpWebRequest)WebRequest.Create(Common.apiUrl.ToLower().ToString() + "ews_spoon/application");
+                var httpWebRequest = (HttpWebRequest)WebRequest.Create(Common.apiUrl.ToLower() + "ews_spoon/application");
 
                 //上傳方式
                 httpWebRequest.Method = "POST";
@@ -49,8 +49,8 @@ namespace spoonPractice
                 queryString.Add("totalQuestion", limitTimes.ToString());
                 queryString.Add("totalSecond", (limitAllQueTime * 60).ToString());
                 queryString.Add("everySecond", limitQueTime.ToString());
-                queryString.Add("finish", labSuccessTimes.Text.ToString());
-                queryString.Add("miss", labMissing.Text.ToString());
+                queryString.Add("finish", labSuccessTimes.Text);
+                queryString.Add("miss", labMissing.Text);
                 queryString.Add("duration", finalTime.TotalSeconds.ToString());
                 queryString.Add("token", token.ToString());
 
@@ -78,7 +78,7 @@ namespace spoonPractice
             catch (Exception ex)
             {
                 // responseStr is still empty if the failure came before the reply was read.
-                MessageBox.Show("網絡存取資料發生錯誤，請稍後再試。 \n\n錯誤碼:PR410\n錯誤信息:" + ex.Message + "\n variable:responseStr:" + responseStr.ToString(), "發生錯誤", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show("網絡存取資料發生錯誤，請稍後再試。 \n\n錯誤碼:PR410\n錯誤信息:" + ex.Message + "\n variable:responseStr:" + responseStr, "發生錯誤", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
     }

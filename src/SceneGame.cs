@@ -92,9 +92,6 @@ namespace spoonPractice
 
         private SoundPlayer move;
         private SoundPlayer eat;
-        /// <summary>
-        /// One Random instance serves the whole form instead of a new one per draw.
-        /// </summary>
         private Random rnd=new Random();
         private int stepTimes;
         /// <summary>
