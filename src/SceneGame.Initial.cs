@@ -296,8 +296,8 @@ namespace spoonPractice
                         this.Invoke((MethodInvoker)delegate
                         {
                             var temCommand = stepTimes;
-                            // stepTimes from 4 upwards shows command 0 again.
-                            if (stepTimes >= 4)
+                            // Past the last command, command 0 shows again.
+                            if (stepTimes >= question.command.Length)
                             {
                                 temCommand = 0;
                             }
@@ -311,7 +311,7 @@ namespace spoonPractice
                         {
                             temSpoon = new Bitmap[] { Properties.Resources.spoon_rice };
                         }
-                        int[] temp = new int[] { 0, 1 };
+                        int[] index = new int[] { 0, 1 };
 
                         double[] trueX = new double[] { question.handX[question.curQue] };
                         double[] trueY = new double[] { question.handY[question.curQue] };
@@ -322,7 +322,7 @@ namespace spoonPractice
                         double[] nextX = new double[] { question.handX[question.curQue + 1] };
                         double[] nextY = new double[] { question.handY[question.curQue + 1] };
                         double[] nextR = new double[] { question.handR[question.curQue + 1] };
-                        double[] slowY = new double[] { question.handRSpeed[question.curQue] };
+                        double[] speed = new double[] { question.handRSpeed[question.curQue] };
                         // The flag comes from the next step. When it is true, curQue is not
                         // advanced and the same step must be answered again.
                         bool keepAnswer = question.keepAnswer[question.curQue + 1];
@@ -336,7 +336,7 @@ namespace spoonPractice
                             System.Console.WriteLine("memory" + currentMemory.ToString());
                         }
 
-                        moveImage(picMovie, temp, temSpoon, trueX, trueY, nextX, nextY, trueR, nextR, slowY, keepAnswer);
+                        moveImage(picMovie, index, temSpoon, trueX, trueY, nextX, nextY, trueR, nextR, speed, keepAnswer);
 
 
                         if (!keepAnswer)
@@ -351,7 +351,7 @@ namespace spoonPractice
                             move.Play();
                             eat.Play();
                             temSpoon = new Bitmap[] { Properties.Resources.piece_rice };
-                            temp = new int[] { 0 };
+                            index = new int[] { 0 };
                             trueX = new double[] { question.handX[question.curQue] };
                             trueY = new double[] { question.handY[question.curQue] };
                             trueR = new double[] { 0.8 };
@@ -359,20 +359,20 @@ namespace spoonPractice
                             nextY = new double[] { 0.15 };
                             nextR = new double[] { 0.45 };
                             // Animation speed is one less than the last step's handRSpeed.
-                            slowY = new double[] { question.handRSpeed[question.curQue] - 1 };
-                            moveImage(picMovie, temp, temSpoon, trueX, trueY, nextX, nextY, trueR, nextR, slowY, false);
+                            speed = new double[] { question.handRSpeed[question.curQue] - 1 };
+                            moveImage(picMovie, index, temSpoon, trueX, trueY, nextX, nextY, trueR, nextR, speed, false);
 
 
                             temSpoon = new Bitmap[] { Properties.Resources.spoon01 };
-                            temp = new int[] { 0 };
+                            index = new int[] { 0 };
                             trueX = new double[] { question.handX[question.curQue] };
                             trueY = new double[] { question.handY[question.curQue] };
                             trueR = new double[] { question.handR[question.curQue] };
                             nextX = new double[] { question.handX[0] };
                             nextY = new double[] { question.handY[0] };
                             nextR = new double[] { question.handR[0] };
-                            slowY = new double[] { question.handRSpeed[question.curQue] - 1 };
-                            moveImage(picMovie, temp, temSpoon, trueX, trueY, nextX, nextY, trueR, nextR, slowY, false);
+                            speed = new double[] { question.handRSpeed[question.curQue] - 1 };
+                            moveImage(picMovie, index, temSpoon, trueX, trueY, nextX, nextY, trueR, nextR, speed, false);
 
                             currentMemory = 0;
                             using (System.Diagnostics.Process proc = System.Diagnostics.Process.GetCurrentProcess())
