@@ -393,12 +393,8 @@ namespace spoonPractice
                         {
                             this.ControlBox = true;
                         });
-                        answerStop = false;
                     }
-                    else
-                    {
-                        answerStop = false;
-                    }
+                    answerStop = false;
                 }
             });
         }
